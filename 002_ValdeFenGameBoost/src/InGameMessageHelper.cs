@@ -262,9 +262,9 @@ namespace ValdeFen.GameBoost
 			{
 				for (int i = 0; i < Input.touchCount; ++i)
 				{
-					// Touch positions are bottom-left based and used as they stand, then divided
-					// by the draw scale to give image pixels.
-					internalClick(messageImageIndex, (int)((Input.touches[i].position.x - messageRect.x) / (messageScale)), (int)((Input.touches[i].position.y - messageRect.y) / (messageScale)));
+					// Touch positions are bottom-left based like the mouse's, so y is flipped to
+					// top-left GUI space the same way, then divided by the draw scale.
+					internalClick(messageImageIndex, (int)((Input.touches[i].position.x - messageRect.x) / (messageScale)), (int)((Screen.height - 1 - Input.touches[i].position.y - messageRect.y) / (messageScale)));
 				}
 	
 				if (Input.GetMouseButtonUp(0))
