@@ -22,10 +22,10 @@ public class InGameMessageTests : Session
             "image promo big.png 1600 900 80000000 open big");
 
         Assert.Contains("In-game message on display", Play("event promo"));
-        string closing = Play("click 100 300");
+        string closing = Play("click 100 300") + Play("wait 1");
         Assert.Contains("ActionSelected: open_store {\"sku\":\"com.valdefen.bigbarnslots.55k\"}", closing);
         Assert.Contains("MessageClosed", closing);
-        Assert.DoesNotContain("In-game message on display", closing);
+        Assert.False(example.inGameMessages.IsShowingMessage());
     }
 
     [Fact]

@@ -19,8 +19,6 @@ public class Session : IDisposable
         Console.SetError(output);
         Application.persistentDataPath = data;
         Billing.Paid = false;
-        Screen.width = 800;
-        Screen.height = 600;
     }
 
     protected void Write(string file, params string[] lines)
