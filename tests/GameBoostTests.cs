@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using ValdeFen.GameBoost;
 using Xunit;

@@ -57,7 +57,7 @@ static void freeQueued(Queued *queued)
 	free(queued);
 }
 
-/* the cache's lines, each without its line end; NULL when there is no cache file */
+/* the session's cache file; NULL when there is none or no session is open */
 static FILE *openCache(void)
 {
 	char path[4200];
@@ -65,6 +65,7 @@ static FILE *openCache(void)
 	return begun ? fopen(path, "r") : NULL;
 }
 
+/* the next line, without its line end; 0 at the end of the file */
 static int readLine(FILE *file, char *line, int size)
 {
 	if (!fgets(line, size, file)) return 0;

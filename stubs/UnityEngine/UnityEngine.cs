@@ -226,6 +226,7 @@ namespace UnityEngine
 				{
 					foreach (Component component in gameObject.components.ToArray())
 					{
+						// Start once, before the first Update and OnGUI
 						if (!component.enabled || !gameObject.activeInHierarchy || (methodName == "Start") == component.started)
 						{
 							continue;
