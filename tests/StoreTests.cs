@@ -6,8 +6,8 @@ public class StoreTests : Session
     {
         Write("PlayerPrefs.txt", "NewPlayer=0");
         Write("store.txt",
-            "com.valdefen.bigbarnslots.20k|20,000 Chips (Big Barn Slots)|A pile of chips|$0.99",
-            "com.valdefen.bigbarnslots.55k|55,000 Chips (Big Barn Slots)|A bag of chips|$1.99");
+            "com.valdefen.bigbarnslots.20k|20,000 Chips (Game)|A pile of chips|$0.99",
+            "com.valdefen.bigbarnslots.55k|55,000 Chips (Game)|A bag of chips|$1.99");
     }
 
     [Fact]
