@@ -25,8 +25,7 @@ typedef struct { int resultCode; char *action; int actionLength; char *data; int
 typedef struct Queued { UnityMessage message; struct Queued *next; } Queued;
 
 static char directory[4096];
-static int begun, requestMethod, timeZoneMs, screenWidth, screenHeight;
-static char platformOSVersion[64], platformAppVersion[64], platformLanguage[64], platformCountry[64];
+static int begun;
 static Queued *queueHead, *queueTail, *handedOut;
 static Message message;
 static MessageImage images[16];
@@ -87,37 +86,30 @@ void *GameBoost_Unity_GetMessage(void)
 	return &handedOut->message;
 }
 
+/* with no server and no log of its own, what the plug-in says of itself and its platform is not kept */
 int GameBoost_Unity_Init(int logToUnity)
 {
-	requestMethod = logToUnity;
 	return Success;
 }
 
 int GameBoost_Unity_SetPlatformData(const char *osVersion, int osVersionLength, const char *store, int storeLength,
 	long long installTimeUnixTimestamp, int widthPixels, int heightPixels, const char *currentAppVersion, int currentAppVersionLength)
 {
-	snprintf(platformOSVersion, sizeof platformOSVersion, "%s", osVersion);
-	snprintf(platformAppVersion, sizeof platformAppVersion, "%s", currentAppVersion);
-	screenWidth = widthPixels;
-	screenHeight = heightPixels;
 	return Success;
 }
 
 int GameBoost_SetPlatformLanguage(const char *language, int length)
 {
-	snprintf(platformLanguage, sizeof platformLanguage, "%s", language);
 	return Success;
 }
 
 int GameBoost_SetPlatformCountry(const char *country, int length)
 {
-	snprintf(platformCountry, sizeof platformCountry, "%s", country);
 	return Success;
 }
 
 int GameBoost_SetPlatformTimeZoneMs(int zoneMs)
 {
-	timeZoneMs = zoneMs;
 	return Success;
 }
 
