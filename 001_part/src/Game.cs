@@ -140,6 +140,10 @@ public class Game : MonoBehaviour
             this.interstitialRewardTable.Clear();
             foreach (KeyValuePair<string, object> entry in table) {
                 float percentage = Convert.ToSingle((string)entry.Value);
+                if (percentage == 0.0f) {
+                    // a reward with no chance is never drawn, and would repeat the running sum's key
+                    continue;
+                }
                 sum += percentage;
                 int reward = Convert.ToInt32(entry.Key);
                 Debug.Log("adding interstitial reward: " + reward + " with a chance of: " + percentage);
