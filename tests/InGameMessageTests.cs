@@ -38,17 +38,19 @@ public class InGameMessageTests : Session
     }
 
     [Fact]
-    public void ATouchIsFlippedToGuiRowsLikeTheMouse()
+    public void ATouchClicksAsItEndsAndIsFlippedToGuiRowsLikeTheMouse()
     {
         Message("image promo small.png 320 241 0 open small");
         Play("event promo");
 
-        Input.touches = new[] { new Touch { position = new Vector2(400, 420) } };
+        Input.touches = new[] { new Touch { position = new Vector2(400, 420), phase = TouchPhase.Stationary } };
+        Assert.DoesNotContain("ActionSelected", Play("wait 0"));
+        Input.touches = new[] { new Touch { position = new Vector2(400, 420), phase = TouchPhase.Ended } };
         Assert.Contains("ActionSelected: open small", Play("wait 0"));
     }
 
     [Fact]
-    public void AnEventWithoutAMessageOrWithAMissingImageCloses()
+    public void AnEventWithoutAMessageOrWithAMissingImageClosesAndTheNextOneShows()
     {
         Message("image promo missing.png 320 240 0 open missing");
 
@@ -59,5 +61,10 @@ public class InGameMessageTests : Session
         Assert.Contains("UnityEngine.WWW reported error", missing);
         Assert.Contains("MessageClosed", missing);
         Assert.False(example.inGameMessages.IsShowingMessage());
+
+        // once the image is there, the next event shows the message
+        Write("missing.png");
+        Play("event promo");
+        Assert.True(example.inGameMessages.IsShowingMessage());
     }
 }

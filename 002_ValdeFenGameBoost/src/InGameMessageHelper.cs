@@ -152,6 +152,14 @@ namespace ValdeFen.GameBoost
 		{
 			// Resets to -1 so checkInput sends no clicks until OnGUI picks an image again.
 			messageImageIndex = -1;
+			if (messageTextures != null)
+			{
+				foreach (Texture2D texture in messageTextures)
+				{
+					Destroy(texture);
+				}
+			}
+			Destroy(messageBackdropTexture);
 			messageTextures = null;
 			messageBackdropTexture = null;
 			messageImages = null;
@@ -190,6 +198,7 @@ namespace ValdeFen.GameBoost
 					Debug.LogError("file:// may not work for Windows EXEs placed on network drives.");
 					Debug.LogError("Also, \"The security sandbox present in web-player builds prevents you from accessing content not hosted");
 					Debug.LogError("the server where the webplayer is hosted.\" - http://docs.unity3d.com/Documentation/ScriptReference/WWW.html");
+					www = null;
 					InternalClose();
 					return;
 				}
@@ -262,6 +271,11 @@ namespace ValdeFen.GameBoost
 			{
 				for (int i = 0; i < Input.touchCount; ++i)
 				{
+					// Like the mouse's button up, a touch clicks once, as it ends.
+					if (Input.touches[i].phase != TouchPhase.Ended)
+					{
+						continue;
+					}
 					// Touch positions are bottom-left based like the mouse's, so y is flipped to
 					// top-left GUI space the same way, then divided by the draw scale.
 					internalClick(messageImageIndex, (int)((Input.touches[i].position.x - messageRect.x) / (messageScale)), (int)((Screen.height - 1 - Input.touches[i].position.y - messageRect.y) / (messageScale)));

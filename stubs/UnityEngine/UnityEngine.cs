@@ -42,6 +42,13 @@ namespace UnityEngine
 		{
 			((GameObject)target).kept = true;
 		}
+
+		/// <summary>
+		/// Frees nothing: the stand-in's textures hold no native memory.
+		/// </summary>
+		public static void Destroy(Object obj)
+		{
+		}
 	}
 
 	public class GameObject : Object
@@ -426,6 +433,13 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position;
+		public TouchPhase phase;
+	}
+
+	public enum TouchPhase
+	{
+		Stationary,
+		Ended,
 	}
 
 	public struct Vector2
