@@ -19,12 +19,12 @@ public class PurchaseButton : MonoBehaviour
 				if(item.localizedTitle != null)
 				{
 					var title = item.localizedTitle;
-					var turLoc = item.localizedTitle.IndexOf('(');
+					var parenIndex = item.localizedTitle.IndexOf('(');
 					// Trims only when '(' is past index 0, so a title starting with '(' stays
 					// whole; "Gems (App)" becomes "Gems " with the trailing space kept.
-					if(turLoc > 0)
+					if(parenIndex > 0)
 					{
-						title = title.Substring(0, turLoc);
+						title = title.Substring(0, parenIndex);
 					}
 					titleContainer.SetText(title);
 				}
