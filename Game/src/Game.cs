@@ -342,7 +342,7 @@ public class Game : MonoBehaviour
             this.messageDialog.Message = "A new update is now available";
 
             // register for the completion event to take action on it
-            this.messageDialog.OnAcceptEvent += new MessageDialog.DialogAcceptEvent(GetUpdate);
+            this.messageDialog.OnAcceptEvent += GetUpdate;
             this.messageDialog.Show();
         }
     }

@@ -20,7 +20,7 @@ namespace ValdeFen.GameBoost
 		/// </summary>
 		public class GameBoostException : Exception
 		{
-			public GameBoostException(ResultCode resultCode) : base((resultCode).ToString())
+			public GameBoostException(ResultCode resultCode) : base(resultCode.ToString())
 			{
 				ResultCode = resultCode;
 			}

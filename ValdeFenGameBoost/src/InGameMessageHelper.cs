@@ -252,7 +252,7 @@ namespace ValdeFen.GameBoost
 		void internalClick(int imageIndex, int x, int y)
 		{
 			GameBoostPlugin.InGameMessagingClickResult result = GameBoostPlugin.Instance.InGameMessaging_NotifyImageClicked(imageIndex, x, y);
-			if (result.resultCode == (int)(GameBoostPlugin.ResultCode.Success))
+			if (result.resultCode == (int)GameBoostPlugin.ResultCode.Success)
 			{
 				if (ActionSelectedDelegate != null)
 				{
@@ -278,14 +278,14 @@ namespace ValdeFen.GameBoost
 					}
 					// Touch positions are bottom-left based like the mouse's, so y is flipped to
 					// top-left GUI space the same way, then divided by the draw scale.
-					internalClick(messageImageIndex, (int)((Input.touches[i].position.x - messageRect.x) / (messageScale)), (int)((Screen.height - 1 - Input.touches[i].position.y - messageRect.y) / (messageScale)));
+					internalClick(messageImageIndex, (int)((Input.touches[i].position.x - messageRect.x) / messageScale), (int)((Screen.height - 1 - Input.touches[i].position.y - messageRect.y) / messageScale));
 				}
 	
 				if (Input.GetMouseButtonUp(0))
 				{
 					// The mouse y is flipped to top-left GUI space before offsetting by the drawn
 					// rect and dividing by scale.
-					internalClick(messageImageIndex, (int)((Input.mousePosition.x - messageRect.x) / (messageScale)), (int)((Screen.height - 1 - Input.mousePosition.y - messageRect.y) / (messageScale)));
+					internalClick(messageImageIndex, (int)((Input.mousePosition.x - messageRect.x) / messageScale), (int)((Screen.height - 1 - Input.mousePosition.y - messageRect.y) / messageScale));
 				}
 			}
 		}
